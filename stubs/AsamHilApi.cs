@@ -54,6 +54,7 @@ namespace ASAM.HILAPI.Implementation.Common.ValueContainer
     public class UintMatrixValue : BaseValue<IList<IList<ulong>>> { public UintMatrixValue(IList<IList<ulong>> value) : base(value, DataType.UINTMATRIX) { } }
     public class BooleanValue : BaseValue<bool> { public BooleanValue(bool value) : base(value, DataType.BOOLEAN) { } }
     public class BooleanVectorValue : BaseValue<IList<bool>> { public BooleanVectorValue(IList<bool> value) : base(value, DataType.BOOLEANVECTOR) { } }
+    public class BooleanMatrixValue : BaseValue<IList<IList<bool>>> { public BooleanMatrixValue(IList<IList<bool>> value) : base(value, DataType.BOOLEANMATRIX) { } }
 }
 
 namespace ASAM.HILAPI.Interfaces.Common.Port

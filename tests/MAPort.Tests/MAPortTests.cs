@@ -84,9 +84,11 @@ namespace HILAPI.torneTec.MAPort.Tests
 
             port.Write("Model/IntMatrix", new IntMatrixValue(new List<IList<long>> { new List<long> { 5, 6 } }));
             port.Write("Model/UInt", new BooleanValue(true));
+            port.Write("Model/UIntMatrix", new BooleanMatrixValue(new List<IList<bool>> { new List<bool> { true }, new List<bool> { false } }));
 
             Assert.Equal(new[] { new long[] { 5, 6 } }, ((IntMatrixValue)port.Read("Model/IntMatrix")).Value);
             Assert.Equal(1UL, ((UintValue)port.Read("Model/UInt")).Value);
+            Assert.Equal(new[] { new ulong[] { 1 }, new ulong[] { 0 } }, ((UintMatrixValue)port.Read("Model/UIntMatrix")).Value);
         }
 
         [Fact]

@@ -625,7 +625,7 @@ namespace HILAPI.torneTec.MAPort
                         }
                     }else if(variableDataType.Equals(DataType.UINTMATRIX))
                     {
-                        if(!value.Type.Equals(DataType.BOOLEANVECTOR))
+                        if(!value.Type.Equals(DataType.BOOLEANMATRIX))
                         {
                             throw new MAPortException(exceptionErrnoCode, exceptionMessage, exceptionErrnoCode, exceptionVendorMessage1);
                         }

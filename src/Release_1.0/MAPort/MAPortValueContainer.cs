@@ -36,6 +36,8 @@ namespace HILAPI.torneTec.MAPort
                     return ((BooleanValue)value).Value;
                 case DataType.BOOLEANVECTOR:
                     return ((BooleanVectorValue)value).Value;
+                case DataType.BOOLEANMATRIX:
+                    return ((BooleanMatrixValue)value).Value;
                 default:
                     throw new System.ComponentModel.InvalidEnumArgumentException();
             }
