@@ -1,5 +1,4 @@
 using System;
-using DsDTADotNetWrapper;
 
 namespace HILAPI.torneTec.MAPort.Error
 {
