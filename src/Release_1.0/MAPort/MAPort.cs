@@ -120,7 +120,7 @@ namespace HILAPI.torneTec.MAPort
                 string vendorExceptionMessage = e.Message;
                 uint vendorExceptionErrnoCode = e.getErrorCode();
                 this.dnApplWrapper.deleteApplObj();
-                throw new MAPortException(exceptionErrnoCode, exceptionMessage, (ulong)vendorExceptionErrnoCode, vendorExceptionMessage);
+                throw new MAPortException(exceptionErrnoCode, exceptionMessage, vendorExceptionErrnoCode, vendorExceptionMessage);
 			}
 
             string DeviceClass = null, DeviceName = null, UniqueId = null;
@@ -138,7 +138,7 @@ namespace HILAPI.torneTec.MAPort
                     string vendorExceptionMessage = e.Message;
                     uint vendorExceptionErrnoCode = e.getErrorCode();
                     this.dnApplWrapper.deleteApplObj();
-                    throw new MAPortException(exceptionErrnoCode, exceptionMessage, (ulong)vendorExceptionErrnoCode, vendorExceptionMessage);
+                    throw new MAPortException(exceptionErrnoCode, exceptionMessage, vendorExceptionErrnoCode, vendorExceptionMessage);
                 }
             }
             else
@@ -291,8 +291,8 @@ namespace HILAPI.torneTec.MAPort
 
         public ISignalGenerator CreateSignalGenerator()
 		{
-            ISignalGenerator result = new SignalGenerator();
-            ((SignalGenerator)result).DeviceConnectionID = this.DeviceID;
+            SignalGenerator result = new SignalGenerator();
+            result.DeviceConnectionID = this.DeviceID;
 
             Dictionary<string, string> memberApp2PlatformIDs = new Dictionary<string, string>();
 
@@ -306,35 +306,31 @@ namespace HILAPI.torneTec.MAPort
 
                 if (!isScalexio)
                 {
-                    for (int i = 0; i < (int)memberAppNames.Count; i++)
+                    for (int i = 0; i < memberAppNames.Count; i++)
                     {
-                        String platformIdentifier = "";
-
-                        platformIdentifier = this.dnApplWrapper.getPlatformIdentifierByMemberApplicationName(memberAppNames[i]);
+                        String platformIdentifier = this.dnApplWrapper.getPlatformIdentifierByMemberApplicationName(memberAppNames[i]);
 
                         memberApp2PlatformIDs.Add(memberAppNames[i], platformIdentifier);
                         allMemberAppIdentifiers[i] = platformIdentifier;
                     }
 
-                    ((SignalGenerator)result).MemberApp2PlatformID = memberApp2PlatformIDs;
+                    result.MemberApp2PlatformID = memberApp2PlatformIDs;
                 }
                 else
                 {
-                    for (int i = 0; i < (int)memberAppNames.Count; i++)
+                    for (int i = 0; i < memberAppNames.Count; i++)
                     {
-                        String scalexioDeviceID = "";
-
-                        scalexioDeviceID = this.DeviceID + '/' + memberAppNames[i];
+                        String scalexioDeviceID = this.DeviceID + '/' + memberAppNames[i];
 
                         allMemberAppIdentifiers[i] = scalexioDeviceID;
                     }
                 }
 
-                ((SignalGenerator)result).MPDeviceIDs = allMemberAppIdentifiers;
+                result.MPDeviceIDs = allMemberAppIdentifiers;
             }
 
-            ((SignalGenerator)result).IsMPMember = isMPSystem;
-            ((SignalGenerator)result).IsSCALEXIO = isScalexio;
+            result.IsMPMember = isMPSystem;
+            result.IsSCALEXIO = isScalexio;
 
             return result;
 		}
@@ -634,8 +630,7 @@ namespace HILAPI.torneTec.MAPort
                         throw new MAPortException(exceptionErrnoCode, exceptionMessage, exceptionErrnoCode, exceptionVendorMessage1);
                     }
                 }
-                Object _value = getValueContainerValue(value);
-                this.dnApplWrapper.Write(variableName, _value);
+                this.dnApplWrapper.Write(variableName, getValueContainerValue(value));
             }
             catch (DsDTADotNetException e)
             {
