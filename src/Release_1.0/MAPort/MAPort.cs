@@ -448,82 +448,66 @@ namespace HILAPI.torneTec.MAPort
             catch (DsDTADotNetException e)
             {
                 //	Constants
-                ulong exceptionErrnoCode1 = (ulong)MAPortErrorCodes.COULD_NOT_READ_VARIABLE_S;
-                string exceptionMessage1 = String.Format(Resources.COULD_NOT_READ_VARIABLE_S, variableName);
+                ulong exceptionErrnoCode = (ulong)MAPortErrorCodes.COULD_NOT_READ_VARIABLE_S;
+                string exceptionMessage = String.Format(Resources.COULD_NOT_READ_VARIABLE_S, variableName);
 
                 string exceptionVendorMessage = e.Message;
                 uint exceptionVendorErrnoCode = e.getErrorCode();
-                throw new MAPortException(exceptionErrnoCode1, exceptionMessage1, exceptionVendorErrnoCode, exceptionVendorMessage);
+                throw new MAPortException(exceptionErrnoCode, exceptionMessage, exceptionVendorErrnoCode, exceptionVendorMessage);
             }
 
-            if (valueDict.TryGetValue("Type", out object temp)){
-                readValueType = (DsEDTADotNetWrapperDataTypes)temp;
+            if (valueDict.TryGetValue("Type", out object type)){
+                readValueType = (DsEDTADotNetWrapperDataTypes)type;
                 valueDict.TryGetValue("Value", out data);
             }
 
             switch (readValueType)
             {
                 case DsEDTADotNetWrapperDataTypes.dsDATATYPE_Int:
-                    long _r1;
+                    long intValue;
                     if (data is Int64)
                     {
-                        _r1 = (long)data;
+                        intValue = (long)data;
                     }
                     else
                     {
-                        _r1 = (int)data;
+                        intValue = (int)data;
                     }
-                    IntValue intVal = new IntValue(_r1);
-                    return intVal;
+                    return new IntValue(intValue);
                     
                 case DsEDTADotNetWrapperDataTypes.dsDATATYPE_IntVector:
-                    List<long> _r2 = (List<long>)data;
-                    IntVectorValue intVectVal = new IntVectorValue(_r2);
-                    return intVectVal;
+                    return new IntVectorValue((List<long>)data);
 
                 case DsEDTADotNetWrapperDataTypes.dsDATATYPE_IntMatrix:
-                    IList<IList<long>> _r3 = (IList<IList<long>>)data;
-                    IntMatrixValue intMatVal = new IntMatrixValue(_r3);
-                    return intMatVal;
+                    return new IntMatrixValue((IList<IList<long>>)data);
 
                 case DsEDTADotNetWrapperDataTypes.dsDATATYPE_Float:
-                    double _r4 = (double)data;
-                    FloatValue floatVal = new FloatValue(_r4);
-                    return floatVal;
+                    return new FloatValue((double)data);
 
                 case DsEDTADotNetWrapperDataTypes.dsDATATYPE_FloatVector:
-                    List<double> _r5 = (List<double>)data;
-                    FloatVectorValue floatVectVal = new FloatVectorValue(_r5);
-                    return floatVectVal;
+                    return new FloatVectorValue((List<double>)data);
 
                 case DsEDTADotNetWrapperDataTypes.dsDATATYPE_FloatMatrix:
-                    IList<IList<double>> _r6 = (IList<IList<double>>)data;
-                    FloatMatrixValue floatMatVal = new FloatMatrixValue(_r6);
-                    return floatMatVal;
+                    return new FloatMatrixValue((IList<IList<double>>)data);
 
                 case DsEDTADotNetWrapperDataTypes.dsDATATYPE_UInt:
-                    ulong _r7;
+                    ulong uintValue;
                     if (data is UInt64)
                     {
-                        _r7 = (ulong)data;
+                        uintValue = (ulong)data;
                     }
                     else
                     {
-                        _r7 = (uint)data;
+                        uintValue = (uint)data;
                     }
-                    UintValue uintVal = new UintValue(_r7);
-                    return uintVal;
+                    return new UintValue(uintValue);
                     
 
                 case DsEDTADotNetWrapperDataTypes.dsDATATYPE_UIntVector:
-                    List<ulong> _r8 = (List<ulong>)data;
-                    UintVectorValue uintVectVal = new UintVectorValue(_r8);
-                    return uintVectVal;
+                    return new UintVectorValue((List<ulong>)data);
 
                 case DsEDTADotNetWrapperDataTypes.dsDATATYPE_UIntMatrix:
-                    IList<IList<ulong>> _r9 = (IList<IList<ulong>>)data;
-                    UintMatrixValue uintMatVal = new UintMatrixValue(_r9);
-                    return uintMatVal;
+                    return new UintMatrixValue((IList<IList<ulong>>)data);
 
                 default:
                     throw new Exception();
