@@ -195,8 +195,8 @@ namespace HILAPI.torneTec.MAPort
                 xmlDoc.Load(documentReader);
                 XmlNodeList configurationChilds = xmlDoc.SelectNodes("Configuration");
 
-                XmlNode configurationDict = configurationChilds.Item(0);
-                XmlNodeList dictElements = configurationDict.ChildNodes;
+                XmlNode configurationNode = configurationChilds.Item(0);
+                XmlNodeList dictElements = configurationNode.ChildNodes;
 
                 foreach (XmlNode node in dictElements)
                 {
@@ -527,11 +527,11 @@ namespace HILAPI.torneTec.MAPort
                 uint exceptionVendorErrnoCode;
                 IList<string> taskList = new List<string>();
 
-                IDictionary _taskList;
+                IDictionary availableTasks;
                 
                 try
                 {
-                    _taskList = this.dnApplWrapper.getAvailableTasks();
+                    availableTasks = this.dnApplWrapper.getAvailableTasks();
                 }
                 catch (DsDTADotNetException e)
                 {
@@ -540,9 +540,7 @@ namespace HILAPI.torneTec.MAPort
                     throw new MAPortException(exceptionErrnoCode, exceptionMessage, exceptionVendorErrnoCode, exceptionVendorMessage);
                 }
 
-                ICollection tkeys = _taskList.Keys;
-
-                foreach (string item in tkeys)
+                foreach (string item in availableTasks.Keys)
                 {
                     taskList.Add(item);
                 }
@@ -589,29 +587,29 @@ namespace HILAPI.torneTec.MAPort
                     //	Constants
                     ulong exceptionErrnoCode = (ulong)MAPortErrorCodes.COULD_NOT_WRITE_VARIABLE_S;
                     string exceptionMessage = String.Format(Resources.COULD_NOT_WRITE_VARIABLE_S, variableName);
-                    string exceptionVendorMessage1 = String.Format("DataType missmatch. Got: {0}, Expected: {1}", value.Type.ToString(), variableDataType.ToString());
+                    string dataTypeMismatchMessage = String.Format("DataType missmatch. Got: {0}, Expected: {1}", value.Type.ToString(), variableDataType.ToString());
 
                     if(variableDataType.Equals(DataType.UINT))
                     {
                         if(!value.Type.Equals(DataType.BOOLEAN))
                         {
-                            throw new MAPortException(exceptionErrnoCode, exceptionMessage, exceptionErrnoCode, exceptionVendorMessage1);
+                            throw new MAPortException(exceptionErrnoCode, exceptionMessage, exceptionErrnoCode, dataTypeMismatchMessage);
                         }
                     }else if(variableDataType.Equals(DataType.UINTVECTOR))
                     {
                         if(!value.Type.Equals(DataType.BOOLEANVECTOR))
                         {
-                            throw new MAPortException(exceptionErrnoCode, exceptionMessage, exceptionErrnoCode, exceptionVendorMessage1);
+                            throw new MAPortException(exceptionErrnoCode, exceptionMessage, exceptionErrnoCode, dataTypeMismatchMessage);
                         }
                     }else if(variableDataType.Equals(DataType.UINTMATRIX))
                     {
                         if(!value.Type.Equals(DataType.BOOLEANMATRIX))
                         {
-                            throw new MAPortException(exceptionErrnoCode, exceptionMessage, exceptionErrnoCode, exceptionVendorMessage1);
+                            throw new MAPortException(exceptionErrnoCode, exceptionMessage, exceptionErrnoCode, dataTypeMismatchMessage);
                         }
                     }else
                     {
-                        throw new MAPortException(exceptionErrnoCode, exceptionMessage, exceptionErrnoCode, exceptionVendorMessage1);
+                        throw new MAPortException(exceptionErrnoCode, exceptionMessage, exceptionErrnoCode, dataTypeMismatchMessage);
                     }
                 }
                 this.dnApplWrapper.Write(variableName, getValueContainerValue(value));
